@@ -27,11 +27,11 @@ public class DeerAi : MonoBehaviour {
 
 
     public Transform BloodSpawn; public GameObject Blood; float fireCounter; public float fireDelay; public static float health;
-    bool togle;
+    bool countDeath;
     // Use this for initialization
     void Start() {
 
-        togle = true;
+        countDeath = true;
 
         fireDelay = 2.11f;
         Player = GameObject.FindGameObjectWithTag("Player");
@@ -158,11 +158,11 @@ public class DeerAi : MonoBehaviour {
             gameObject.GetComponent<Rigidbody>().isKinematic = true;
 
             // The death branch runs every frame until the object is destroyed 4.4 seconds later;
-            // togle makes the enemy count and score change only once.
-            if(togle){
+            // countDeath makes the enemy count and score change only once.
+            if(countDeath){
                 GameObject.Find("GameManager").GetComponent<GameMaster>().totalEnemy--;
                 GameObject.Find("GameManager").GetComponent<ScoreManager>().AddScore(50);
-                togle = false;
+                countDeath = false;
             }
         }
 

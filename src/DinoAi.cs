@@ -28,13 +28,13 @@ public class DinoAi : MonoBehaviour {
 
 
     public Transform BloodSpawn; public GameObject Blood; float fireCounter; public float fireDelay; public static float health;
-    bool togle;
+    bool countDeath;
     // Use this for initialization
     void Start() {
 
         anim = gameObject.GetComponent<Animator>();
 
-        togle = true;
+        countDeath = true;
 
         fireDelay = 2.11f;
         Player = GameObject.FindGameObjectWithTag("Player");
@@ -152,11 +152,11 @@ public class DinoAi : MonoBehaviour {
             gameObject.GetComponent<Rigidbody>().isKinematic = true;
 
             // The death branch runs every frame until the object is destroyed 4.4 seconds later;
-            // togle keeps the count and score change to once.
-            if(togle){
+            // countDeath keeps the count and score change to once.
+            if(countDeath){
                 GameObject.Find("GameManager").GetComponent<GameMaster>().totalEnemy--;
                 GameObject.Find("GameManager").GetComponent<ScoreManager>().AddScore(20);
-                togle = false;
+                countDeath = false;
             }
         }
 
