@@ -40,7 +40,7 @@ public class DinoAi : MonoBehaviour {
         Player = GameObject.FindGameObjectWithTag("Player");
         painEffect = FindObjectOfType<bloodFind>();
         Targets = new GameObject[20];
-        for (int i = 0; i < 20; i++)
+        for (int i = 0; i < Targets.Length; i++)
         {
             Targets[i] = GameObject.Find("Waypoint"+(i+1));
         }
