@@ -1,4 +1,4 @@
-// The start: does the engine's part for the hunt scene, 60 frames a second, and plays the player's
+// Runs the hunt: does the engine's part for the hunt scene, 60 frames a second, and plays the player's
 // part in beats. It prints a line, with the time, whenever an animal's animation, agent speed or hit
 // count changes, and whenever the score or the enemy count changes.
 using System;
